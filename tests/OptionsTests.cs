@@ -15,10 +15,11 @@ public class OptionsTests : Play
         Do("press Option", "wait 0.6");
         Assert.Equal((10f, 1f, 1f, 1f), (Slider("Sensitivity"), Slider("BGM"), Slider("SE"), Slider("Brightness")));
         Assert.True(Find("Score").GetComponent<Toggle>().isOn);
+        int piro = Count("Sound: piro");
         Do("slide Sensitivity 4", "slide BGM -10", "slide SE 0.5", "slide SE 0.8", "slide Brightness 0.5", "tilt 0.5", "tilt 0");
-        Assert.Equal(2 * 2 * 3.14159f / 360, 2 * Find("Player_center").transform.rotation.z, 4);
+        Assert.Equal(2, Angle, 3);
         Assert.Equal((-10f, 0.8f, 0.8f, 5f), (Mixer("_BGM"), Mixer("_SE"), Mixer("_Wind"), Game<OptionSetting>().post.bloom.settings.bloom.intensity));
-        Assert.Equal(1, Count("Sound: piro") - 1);
+        Assert.Equal(piro + 1, Count("Sound: piro"));
         Do("press QualityLow", "press Fps30", "point 3");
         Assert.Equal((0, 30), (QualitySettings.GetQualityLevel(), Application.targetFrameRate));
         Assert.Equal((1f, 0.5f, 0.5f, 1f, 0.5f), (Alpha("Qua_Low"), Alpha("Qua_Middle"), Alpha("Qua_High"), Alpha("fps_30"), Alpha("fps_60")));

@@ -36,6 +36,7 @@ public abstract class Play : IDisposable
     protected static bool Shown(string name) => Find(name) != null && Host.Shown(Find(name));
     protected static T Game<T>() => Find("GameSystem").GetComponent<T>();
     protected static float Z => Find("Player_center").transform.position.z;
+    protected static double Angle => 2 * Math.Asin(Find("Player_center").transform.rotation.z) * 180 / Math.PI;
     protected static float Speed => Find("Player_center").GetComponent<Rigidbody>().velocity.z;
     protected int Count(string line) => Log.ToString().Split('\n').Count(l => l.Trim() == line);
 

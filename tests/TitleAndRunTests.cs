@@ -24,7 +24,7 @@ public class TitleAndRunTests : Play
         Assert.Equal((5, 30, 8f), (QualitySettings.GetQualityLevel(), Application.targetFrameRate, Game<OptionSetting>().post.bloom.settings.bloom.intensity));
         Assert.Equal(new[] { 0.5f, 24.5f }, new[] { "Tube0", "Tube1" }.Select(t => Find(t).transform.position.z));
         Do("tilt 0.5");
-        Assert.Equal(2f, 2 * Mathf.Clamp(Find("Player_center").transform.rotation.z, -1, 1) * 180 / 3.14159f, 1);
+        Assert.Equal(2, Angle, 3);
 
         Do("tilt 0", "wait 3");
         Assert.Equal(5f, Speed);

@@ -42,6 +42,7 @@ namespace UnityEngine
             Application.quitCalled = false;
             Random.Source = new System.Random().Next;
             sceneToLoad = null;
+            fixedTime = 0;
         }
 
         public static void Load(int index)
