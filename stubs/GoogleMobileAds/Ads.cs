@@ -51,10 +51,7 @@ namespace GoogleMobileAds.Api
         public void Destroy() => loaded = false;
     }
 
-    public class AdFailedToLoadEventArgs : EventArgs
-    {
-        public string Message { get; set; }
-    }
+    public class AdFailedToLoadEventArgs : EventArgs { }
 
     public class CustomNativeEventArgs : EventArgs { }
 }

@@ -45,9 +45,13 @@ namespace UnityEngine
                     rb.angularVelocity = rb.angularVelocity + rb.torque * dt;
                     rb.torque = Vector3.zero;
                     float speed = rb.angularVelocity.magnitude;
-                    if (speed > rb.maxAngularVelocity) rb.angularVelocity = rb.angularVelocity * (rb.maxAngularVelocity / speed);
+                    if (speed > rb.maxAngularVelocity)
+                    {
+                        rb.angularVelocity = rb.angularVelocity * (rb.maxAngularVelocity / speed);
+                        speed = rb.maxAngularVelocity;
+                    }
                     if (speed > 0)
-                        rb.transform.rotation = Quaternion.AngleAxis(rb.angularVelocity.magnitude * dt * 180 / System.Math.PI, rb.angularVelocity) * rb.transform.rotation;
+                        rb.transform.rotation = Quaternion.AngleAxis(speed * dt * 180 / System.Math.PI, rb.angularVelocity) * rb.transform.rotation;
                 }
                 spheres.AddRange(g.components.FindAll(c => c is SphereCollider).ConvertAll(c => (SphereCollider)c));
             }

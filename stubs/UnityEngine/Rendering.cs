@@ -24,9 +24,8 @@ namespace UnityEngine
     public class Material : Object
     {
         readonly Dictionary<int, object> properties = new Dictionary<int, object>();
-        public readonly Shader shader;
 
-        public Material(Shader shader) { this.shader = shader; }
+        public Material(Shader shader) { }
 
         T Get<T>(int id) => properties.TryGetValue(id, out var v) ? (T)v : default;
 
