@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -14,6 +15,8 @@ public static class Host
 {
     /// <summary>The scene's buttons by the names that `press` takes, with what each calls.</summary>
     public static readonly Dictionary<string, (GameObject button, Action onClick)> Buttons = new Dictionary<string, (GameObject, Action)>();
+    /// <summary>The scene's screens and dialogs, which cover what was made before them while shown.</summary>
+    public static readonly List<GameObject> Panels = new List<GameObject>();
 
     public static void Boot()
     {
@@ -32,7 +35,7 @@ public static class Host
         {
             case "press":
                 if (!Buttons.TryGetValue(arg, out var b)) Console.WriteLine("no button " + arg);
-                else if (!Engine.Find("EventSystem").GetComponent<EventSystem>().enabled || !Shown(b.button)) Console.WriteLine("(" + arg + " can't be pressed now)");
+                else if (!Engine.Find("EventSystem").GetComponent<EventSystem>().enabled || !Shown(b.button) || Covered(b.button)) Console.WriteLine("(" + arg + " can't be pressed now)");
                 else
                 {
                     b.button.GetComponent<ButtonInteractive>().OnTouchDown();
@@ -84,6 +87,22 @@ public static class Host
         return true;
     }
 
+    /// <summary>Under a shown panel made after it that doesn't hold it.</summary>
+    static bool Covered(GameObject button)
+    {
+        var order = Engine.Objects.ToList();
+        foreach (var panel in Panels)
+        {
+            bool holds = false;
+            for (var t = button.transform; t != null; t = t.parent) holds |= t == panel.transform;
+            if (Shown(panel) && !holds && order.IndexOf(panel) > order.IndexOf(button)) return true;
+        }
+        return false;
+    }
+
+    /// <summary>The angle about the tube's axis, in whole degrees from 0 to 359.</summary>
+    static double Angle(Quaternion q) => (Math.Round(Math.Atan2(q.z, q.w) * 360 / Math.PI) + 360) % 360;
+
     public static void Print()
     {
         foreach (var g in Engine.Objects)
@@ -101,11 +120,13 @@ public static class Host
             Console.WriteLine(new string(' ', 2 * depth) + line);
         }
         var player = Engine.Find("Player_center").transform;
-        var q = player.rotation;
         var sounds = Engine.Find("GameSystem").GetComponent<SoundsManager>();
         sounds.mixer.GetFloat("_BGM", out float bgm);
         sounds.mixer.GetFloat("_SE", out float se);
         Console.WriteLine(FormattableString.Invariant(
-            $"== z {player.position.z:0.0}, speed {player.GetComponent<Rigidbody>().velocity.z:0.0}, angle {(Math.Atan2(q.z, q.w) * 360 / Math.PI + 360) % 360:0}, BGM pitch {Engine.Find("Audio_BGM").GetComponent<AudioSource>().pitch:0.0}, mixer _BGM {bgm} _SE {se}, bloom {Engine.Find("GameSystem").GetComponent<OptionSetting>().post.bloom.settings.bloom.intensity}, quality {QualitySettings.GetQualityLevel()}, fps {Application.targetFrameRate}"));
+            $"== z {player.position.z:0.0}, speed {player.GetComponent<Rigidbody>().velocity.z:0.0}, angle {Angle(player.rotation):0}, BGM pitch {Engine.Find("Audio_BGM").GetComponent<AudioSource>().pitch:0.0}, mixer _BGM {bgm} _SE {se}, bloom {Engine.Find("GameSystem").GetComponent<OptionSetting>().post.bloom.settings.bloom.intensity}, quality {QualitySettings.GetQualityLevel()}, fps {Application.targetFrameRate}"));
+        var ahead = Engine.Objects.Where(g => g.activeInHierarchy && g.tag == "Enemy" && g.transform.position.z > player.position.z && g.transform.position.z <= player.position.z + 15)
+            .OrderBy(g => g.transform.position.z).Select(g => FormattableString.Invariant($"z {g.transform.position.z:0.0} angle {Angle(g.transform.rotation):0}")).ToList();
+        Console.WriteLine("== obstacles ahead: " + (ahead.Count == 0 ? "none" : string.Join(", ", ahead)));
     }
 }

@@ -18,6 +18,7 @@ public static class Scene
     public static void Build()
     {
         Host.Buttons.Clear();
+        Host.Panels.Clear();
         var eventSystem = new GameObject("EventSystem", typeof(EventSystem));
         var gameSystem = new GameObject("GameSystem");
         Child(new GameObject("Audio_SE", typeof(AudioSource)), gameSystem);
@@ -193,6 +194,7 @@ public static class Scene
         var g = UI(name, parent, typeof(Image));
         g.transform.localScale = Vector3.zero;
         Label(name + "_Message", g, message);
+        Host.Panels.Add(g);
         return g;
     }
 

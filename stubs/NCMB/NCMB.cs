@@ -1,8 +1,10 @@
 // Stand-in for the NCMB ranking backend: a store inside the process that really keeps the saved
-// objects and answers the queries, each call answering on the game's thread a moment later.
+// objects and answers the queries, each call answering on the game's thread a moment later. While a
+// data file is set, the store outlives the process as a real server does.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.Json;
 using UnityEngine;
 
 namespace NCMB
@@ -12,20 +14,39 @@ namespace NCMB
         public NCMBException(string message) : base(message) { }
     }
 
-    /// <summary>The stand-in's own controls, for tests.</summary>
+    /// <summary>The stand-in's own controls, for tests and the host.</summary>
     public static class NCMBServer
     {
         /// <summary>Every call fails with an NCMBException, as when the server can't be reached.</summary>
         public static bool Unreachable;
+        /// <summary>While set, the tables are read from this file when first used (none: an empty store) and written back after each save.</summary>
+        public static string DataFile;
         internal const double Latency = 0.25;
         internal static readonly Dictionary<string, List<Dictionary<string, object>>> tables = new Dictionary<string, List<Dictionary<string, object>>>();
+        static bool loaded;
 
         public static void Clear() => tables.Clear();
 
         internal static List<Dictionary<string, object>> Table(string className)
         {
+            if (DataFile != null && !loaded)
+            {
+                loaded = true;
+                if (System.IO.File.Exists(DataFile))
+                    foreach (var kept in JsonSerializer.Deserialize<Dictionary<string, List<Dictionary<string, JsonElement>>>>(System.IO.File.ReadAllText(DataFile)))
+                        tables[kept.Key] = kept.Value.Select(r => r.ToDictionary(f => f.Key, f => Stored(f.Value))).ToList();
+            }
             if (!tables.TryGetValue(className, out var t)) tables[className] = t = new List<Dictionary<string, object>>();
             return t;
+        }
+
+        /// <summary>Whole numbers come back as integers and text as strings, as the scripts stored them.</summary>
+        static object Stored(JsonElement value) =>
+            value.ValueKind != JsonValueKind.Number ? value.GetString() : value.TryGetInt32(out int i) ? (object)i : value.GetDouble();
+
+        internal static void Written()
+        {
+            if (DataFile != null) System.IO.File.WriteAllText(DataFile, JsonSerializer.Serialize(tables));
         }
 
         internal static void Call(Action work, Action<NCMBException> done) => Engine.After(Latency, () =>
@@ -63,6 +84,7 @@ namespace NCMB
         {
             if (record == null) NCMBServer.Table(className).Add(record = new Dictionary<string, object>());
             foreach (var f in fields) record[f.Key] = f.Value;
+            NCMBServer.Written();
         }, callback);
     }
 
