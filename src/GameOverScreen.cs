@@ -124,6 +124,7 @@ public class GameOverScreen : MonoBehaviour
         // Save runs before LoadScene so a new best score is written before the scene is replaced.
         PlayerPrefs.Save();
         g_ads.Destroy_Ads_Banner();
+        g_ads.Destroy_Ads_Interstitial();
         SceneManager.LoadScene(0);
     }
 

@@ -17,9 +17,9 @@ public class Kurukuru : MonoBehaviour {
 
     IEnumerator kurukuru()
     {
-        // Completes every running DOTween tween, not only this fill, before restarting the fill at
-        // 0.
-        DOTween.CompleteAll(false);
+        // Completes this fill's tween, left running by an earlier showing, before restarting the
+        // fill at 0.
+        DOTween.Complete(cir1, false);
         cir1.fillAmount = 0;
         float time = 0.5f;
         // Each 1 s cycle fills clockwise from 0 to 1 in 0.5 s, then empties counter-clockwise.
@@ -27,11 +27,11 @@ public class Kurukuru : MonoBehaviour {
         {
             cir1.fillClockwise = true;
             cir1.preserveAspect = true;
-            DOTween.To(() => cir1.fillAmount, x => cir1.fillAmount = x, 1, time);
+            DOTween.To(() => cir1.fillAmount, x => cir1.fillAmount = x, 1, time).SetTarget(cir1);
             yield return new WaitForSeconds(time);
             cir1.fillClockwise = false;
             cir1.preserveAspect = false;
-            DOTween.To(() => cir1.fillAmount, x => cir1.fillAmount = x, 0, time);
+            DOTween.To(() => cir1.fillAmount, x => cir1.fillAmount = x, 0, time).SetTarget(cir1);
             yield return new WaitForSeconds(time);
         }
     }

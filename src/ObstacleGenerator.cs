@@ -91,7 +91,8 @@ public class ObstacleGenerator : MonoBehaviour {
 			}
 			//40%でピラミッドを出現させる
 			else if (r > 400 && r <= 800) {
-				for (int i = 0; i < Random.Range (1, 5); i++) {
+				int n = Random.Range (1, 5);
+				for (int i = 0; i < n; i++) {
 					Instantiate (obstacle_pyr, new Vector3 (0f, 0f, z), Quaternion.Euler (0f, 0f, Random.Range (0, 1000) * 45f));
 					if (i >= 2) {
 						k = 3;

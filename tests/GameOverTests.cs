@@ -128,7 +128,9 @@ public class GameOverTests : Play
         Assert.Equal(1f, button.transform.localScale.x);
 
         var circle = Find("Circle1").GetComponent<Image>();
+        button.GetComponent<ButtonInteractive>().OnTouchDown();
         Find("UI_Loading").SetActive(true);
+        Assert.Equal(1f, button.transform.localScale.x);
         foreach (var (fill, clockwise) in new[] { (0.5f, true), (1f, false), (0.5f, false), (0f, true) })
         {
             Do("wait 0.25");

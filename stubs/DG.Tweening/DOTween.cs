@@ -8,14 +8,14 @@ using UnityEngine.UI;
 
 namespace DG.Tweening
 {
-    class Tween
+    public class Tween
     {
-        public UnityEngine.Object target;
-        public double duration, elapsed;
-        public Func<Action<float>> begin;
+        internal object target;
+        internal double duration, elapsed;
+        internal Func<Action<float>> begin;
         Action<float> apply;
 
-        public void Apply(float k) => (apply ??= begin())(k);
+        internal void Apply(float k) => (apply ??= begin())(k);
     }
 
     public static class DOTween
@@ -23,32 +23,45 @@ namespace DG.Tweening
         internal static readonly List<Tween> tweens = new List<Tween>();
 
         /// <summary>begin reads the start value and gives what sets the value k of the way (0 to 1) to the end.</summary>
-        internal static void Add(UnityEngine.Object target, float duration, Func<Action<float>> begin) =>
-            tweens.Add(new Tween { target = target, duration = duration, begin = begin });
+        internal static Tween Add(UnityEngine.Object target, float duration, Func<Action<float>> begin)
+        {
+            var tween = new Tween { target = target, duration = duration, begin = begin };
+            tweens.Add(tween);
+            return tween;
+        }
 
-        public static void To(Func<float> getter, Action<float> setter, float endValue, float duration) => Add(null, duration, () =>
+        public static Tween To(Func<float> getter, Action<float> setter, float endValue, float duration) => Add(null, duration, () =>
         {
             float from = getter();
             return k => setter(from + (endValue - from) * k);
         });
 
-        /// <summary>Puts every running tween at its end at once.</summary>
-        public static void CompleteAll(bool withCallbacks = false)
+        /// <summary>Puts every running tween of this target at its end at once.</summary>
+        public static void Complete(object target, bool withCallbacks = false)
         {
-            foreach (var t in tweens.ToArray()) t.Apply(1);
-            tweens.Clear();
+            foreach (var t in tweens.FindAll(t => t.target == target)) t.Apply(1);
+            tweens.RemoveAll(t => t.target == target);
         }
 
         internal static void Advance(double dt)
         {
             foreach (var t in tweens.ToArray())
             {
-                if (t.target is not null && !t.target) { tweens.Remove(t); continue; }
+                if (t.target is UnityEngine.Object o && !o) { tweens.Remove(t); continue; }
                 t.elapsed += dt;
                 bool done = t.elapsed >= t.duration - 1e-6;
                 t.Apply(done ? 1 : (float)(t.elapsed / t.duration));
                 if (done) tweens.Remove(t);
             }
+        }
+    }
+
+    public static class TweenSettingsExtensions
+    {
+        public static Tween SetTarget(this Tween tween, object target)
+        {
+            tween.target = target;
+            return tween;
         }
     }
 

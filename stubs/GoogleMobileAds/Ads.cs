@@ -48,7 +48,11 @@ namespace GoogleMobileAds.Api
             Debug.Log("[Google ads] interstitial shown");
         }
 
-        public void Destroy() => loaded = false;
+        public void Destroy()
+        {
+            loaded = false;
+            Debug.Log("[Google ads] interstitial destroyed");
+        }
     }
 
     public class AdFailedToLoadEventArgs : EventArgs { }
