@@ -29,7 +29,7 @@ public class GameOverScreen : MonoBehaviour
     /// These are PlayerPrefs keys. Changing them loses the stored best score and the upload flag.
     /// </summary>
     private string KEY_BESTSCORE = "vuienq4093";
-    private string KEY_SOCREBOOL = "kixjswk555";
+    private string KEY_SCOREBOOL = "kixjswk555";
     private LeaderBoards leaderBoards;
     private GoogleAdsScript g_ads;
 
@@ -83,7 +83,7 @@ public class GameOverScreen : MonoBehaviour
             StartCoroutine(BlinkingBestScore());
             // The upload is offered only while this flag is 1, which is also its default when
             // unset. Otherwise the back button appears at once.
-            int sint = PlayerPrefs.GetInt(KEY_SOCREBOOL, 1);
+            int sint = PlayerPrefs.GetInt(KEY_SCOREBOOL, 1);
 
             if (sint == 1)
             {

@@ -281,7 +281,7 @@ public class LeaderBoards : MonoBehaviour {
 		UI_Error.SetActive (false);
 	}
 
-	public void UserName_Changed_Upload (string previosName, string newName, char c) {
+	public void UserName_Changed_Upload (string previousName, string newName, char c) {
 		rg = c;
 		if (string.IsNullOrEmpty (newName)) {
 			StartCoroutine (options.Message_notify (name_empty));
@@ -293,7 +293,7 @@ public class LeaderBoards : MonoBehaviour {
 			query.CountAsync ((int count, NCMBException e) => {
 				if (e == null) {
 					if (count == 0) {
-						renamePlayerName (previosName, newName);
+						renamePlayerName (previousName, newName);
 					} else {
 						UI_Loading.SetActive (false);
 						StartCoroutine (options.Message_notify (name_already));
@@ -398,12 +398,12 @@ public class LeaderBoards : MonoBehaviour {
 		NCMBQuery<NCMBObject> query = new NCMBQuery<NCMBObject> ("ScoreRanking");
 		query.OrderByDescending ("Score");
 		query.Limit = 5;
-		query.FindAsync ((List<NCMBObject> objListt, NCMBException e) => {
+		query.FindAsync ((List<NCMBObject> objList, NCMBException e) => {
 			if (e != null) {
 				NCMBError ();
 			} else {
 				int i = 0, j = 10;
-				foreach (NCMBObject obj in objListt) {
+				foreach (NCMBObject obj in objList) {
 					i++;
 					int s = System.Convert.ToInt32 (obj ["Score"]);
 					string name = System.Convert.ToString (obj ["Name"]);
@@ -461,8 +461,8 @@ public class LeaderBoards : MonoBehaviour {
 							if (ee != null) {
 								NCMBError ();
 							} else {
-								int rankk = count + 1;
-								Ranking_YourRivals_Search (rankk);
+								int rank = count + 1;
+								Ranking_YourRivals_Search (rank);
 							}
 						});
 					}
@@ -473,8 +473,8 @@ public class LeaderBoards : MonoBehaviour {
 		}
 	}
 
-	private void Ranking_YourRivals_Search (int rankk) {
-		int numSkip = rankk - 3;
+	private void Ranking_YourRivals_Search (int rank) {
+		int numSkip = rank - 3;
 		if (numSkip < 0) {
 			numSkip = 0;
 		}
@@ -482,13 +482,13 @@ public class LeaderBoards : MonoBehaviour {
 		query.OrderByDescending ("Score");
 		query.Skip = numSkip;
 		query.Limit = 5;
-		query.FindAsync ((List<NCMBObject> objListy, NCMBException e) => {
+		query.FindAsync ((List<NCMBObject> objList, NCMBException e) => {
 			if (e != null) {
 				NCMBError ();
 			} else {
 				int i = numSkip;
 				int j = 0, k = 10;
-				foreach (NCMBObject obj in objListy) {
+				foreach (NCMBObject obj in objList) {
 					i++;
 					int s = System.Convert.ToInt32 (obj ["Score"]);
 					string name = System.Convert.ToString (obj ["Name"]);

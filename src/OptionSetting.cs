@@ -34,7 +34,7 @@ public class OptionSetting : MonoBehaviour {
     RectTransform option_transform;
 	EventSystem eventSystem;
 	SoundsManager soundsManager;
-	PlayerController playerConrtoller;
+	PlayerController playerController;
 	Slider slider_Sensi, slider_BGM, slider_SE, slider_Bright;
 	InputField userName_input;
 
@@ -83,7 +83,7 @@ public class OptionSetting : MonoBehaviour {
     string KEY_BRIGHTNESS = "aiqorov30h";
     string KEY_FPS = "nhai104rg";
     string KEY_USERNAME = "huco981jcu";
-    string KEY_SOCREBOOL = "kixjswk555";
+    string KEY_SCOREBOOL = "kixjswk555";
 
     //テキストの文字の色の設定
     Color highLight = new Color(1, 1, 1, 1);
@@ -111,7 +111,7 @@ public class OptionSetting : MonoBehaviour {
 		fps60_Text = fps_60.GetComponent<Text> ();
 		userName_input = User_Name.GetComponent<InputField>();
         score_toggle = User_Score.GetComponent<Toggle>();
-		playerConrtoller = Player_center.GetComponent<PlayerController> ();
+		playerController = Player_center.GetComponent<PlayerController> ();
 		message_img = UI_Message_Background.GetComponent<Image> ();
         message_text = UI_Message_Text.GetComponent<Text>();
         explain = Explain.GetComponent<Text>();
@@ -149,10 +149,10 @@ public class OptionSetting : MonoBehaviour {
 	//前回プレイの設定を適応する
 	void BootedSetOptions(){
 		
-		LoadingDate ();
+		LoadingData ();
 
         //ゲーム開始時セットオプションを行う
-		playerConrtoller.ChangeSensitivity (load_Sensi);
+		playerController.ChangeSensitivity (load_Sensi);
 		soundsManager.VolumeChange (load_BGM, load_SE);
 		QualityOptions (load_Quality);
 		FpsOptions (load_fps);
@@ -172,7 +172,7 @@ public class OptionSetting : MonoBehaviour {
 		// Input is blocked for the 0.5 s scale-up so taps during the animation do nothing.
 		StartCoroutine (EventSystemEnable(0.5f));
         //ロード
-		LoadingDate ();
+		LoadingData ();
 		//現在の設定をスライドに反映させる
         slider_Sensi.value = load_Sensi;
         slider_BGM.value = load_BGM;
@@ -193,7 +193,7 @@ public class OptionSetting : MonoBehaviour {
 	}
 
 	//保存した設定をロードする（未保存時は初期値）
-	void LoadingDate(){
+	void LoadingData(){
         // Defaults when nothing is stored: sensitivity 10, volumes 1, quality level 3, 60 fps,
         // brightness 1, empty name, score toggle 1.
         load_Sensi = PlayerPrefs.GetFloat (KEY_SENSITIVITY, 10f);
@@ -203,7 +203,7 @@ public class OptionSetting : MonoBehaviour {
 		load_fps = PlayerPrefs.GetInt (KEY_FPS, 60);
 		load_Bright = PlayerPrefs.GetFloat (KEY_BRIGHTNESS, 1f);
 		load_UserName = PlayerPrefs.GetString (KEY_USERNAME, string.Empty);
-        load_ScoreBool = PlayerPrefs.GetInt(KEY_SOCREBOOL, 1);
+        load_ScoreBool = PlayerPrefs.GetInt(KEY_SCOREBOOL, 1);
 	}
 
 	//もどるボタンが押されたとき
@@ -241,7 +241,7 @@ public class OptionSetting : MonoBehaviour {
         {
             ScoreBoolValue = 0;
         }
-        PlayerPrefs.SetInt(KEY_SOCREBOOL, ScoreBoolValue);
+        PlayerPrefs.SetInt(KEY_SCOREBOOL, ScoreBoolValue);
 		PlayerPrefs.Save ();
 		//オプション画面が閉じるまで猶予を持たせる
 		StartCoroutine (OptionActivefalse ());
@@ -269,7 +269,7 @@ public class OptionSetting : MonoBehaviour {
     //感度変更
 	public void SensitivityOptions(float s){
 
-		playerConrtoller.ChangeSensitivity (s);
+		playerController.ChangeSensitivity (s);
 	}
     //音量変更　上から順に
 	void AudioVolumeOptions(float bgm, float se){
