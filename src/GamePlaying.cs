@@ -25,7 +25,6 @@ public class GamePlaying : MonoBehaviour
     AddVelocity addVelocity;
     TubeCreate tubeCreate;
     int Score;
-    float v;
     bool hited;
 
     // Use this for initialization
@@ -64,10 +63,9 @@ public class GamePlaying : MonoBehaviour
 
     public void ScoreCountUp()
     {
-        v = rb.velocity.z;
         // The cast applies before the multiply, so 7.9 speed counts as 7 and gives 70 points per
         // call.
-        Score = Score + (int)v * 10;
+        Score = Score + (int)rb.velocity.z * 10;
         scoreCount_text.text = Score.ToString();
     }
 

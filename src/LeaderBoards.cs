@@ -287,9 +287,8 @@ public class LeaderBoards : MonoBehaviour {
 			StartCoroutine (options.Message_notify (name_empty));
 		} else {
 			UI_Loading.SetActive (true);
-			string ua = newName;
 			NCMBQuery<NCMBObject> query = new NCMBQuery<NCMBObject> ("ScoreRanking");
-			query.WhereEqualTo ("Name", ua);
+			query.WhereEqualTo ("Name", newName);
 			query.CountAsync ((int count, NCMBException e) => {
 				if (e == null) {
 					if (count == 0) {

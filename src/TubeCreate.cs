@@ -48,7 +48,7 @@ public class TubeCreate : MonoBehaviour {
         for (i = 0; i < 2; i++) {
 
 			//tubeの生成
-            tube[i] = Instantiate(tube_Prefab) as GameObject;
+            tube[i] = Instantiate(tube_Prefab);
             // The first two segments sit at z 0.5 and 24.5.
             tube[i].transform.position = new Vector3(0f, 0f, i * 24 + 0.5f);
 
