@@ -7,21 +7,21 @@ using DG.Tweening;
 public class AddVelocity : MonoBehaviour
 {
     private Rigidbody rb;
-    private float v = 5f;
+    private float speed = 5f;
     private bool isPlaying = true;
 
     // Use this for initialization
     void Start()
     {
-        v = 5f;
+        speed = 5f;
         rb = GetComponent<Rigidbody>();
         isPlaying = true;
     }
 
     void FixedUpdate()
     {
-        // Velocity is overwritten every physics step, so v alone sets forward speed.
-        rb.velocity = new Vector3(0, 0, v);
+        // Velocity is overwritten every physics step, so speed alone sets it.
+        rb.velocity = new Vector3(0, 0, speed);
     }
 
     public void PlayStart()
@@ -35,17 +35,17 @@ public class AddVelocity : MonoBehaviour
         // After 2 s, speed rises 0.5 every 5 s: 5.5 at 2 s, 6.5 at 12 s.
         while (isPlaying)
         {
-            v = v + 0.5f;
+            speed = speed + 0.5f;
             yield return new WaitForSeconds(5);
         }
-        v = 0;
+        speed = 0;
         rb.velocity = new Vector3(0, 0, 0);
     }
 
     public void GameOverZeroVelocity()
     {
         isPlaying = false;
-        v = 0;
+        speed = 0;
         rb.velocity = new Vector3(0, 0, 0);
     }
 

@@ -3,7 +3,7 @@ using UnityEngine;
 public class PlayerController : MonoBehaviour {
 
 	float acceleration;
-    float speed = 10f;
+    float sensitivity = 10f;
 
 	// Update is called once per frame
 	void Update () {
@@ -12,13 +12,13 @@ public class PlayerController : MonoBehaviour {
 
 		//一定の値以上に加速度入力されたら動き出す
         if (acceleration >= 0.05f || acceleration <= -0.05f){
-            transform.Rotate(new Vector3(0, 0, acceleration * speed));
+            transform.Rotate(new Vector3(0, 0, acceleration * sensitivity));
         }
 	}
 
     public void ChangeSensitivity(float s)
     {
-        speed = s;
+        sensitivity = s;
     }
 		
 }
