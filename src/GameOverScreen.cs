@@ -83,9 +83,9 @@ public class GameOverScreen : MonoBehaviour
             StartCoroutine(BlinkingBestScore());
             // The upload is offered only while this flag is 1, which is also its default when
             // unset. Otherwise the back button appears at once.
-            int sint = PlayerPrefs.GetInt(KEY_SCOREBOOL, 1);
+            int scoreBool = PlayerPrefs.GetInt(KEY_SCOREBOOL, 1);
 
-            if (sint == 1)
+            if (scoreBool == 1)
             {
                 StartCoroutine(leaderBoards.PopUp_Score_Ranking_Upload('g', BestScore));
             }

@@ -39,7 +39,7 @@ public class LeaderBoards : MonoBehaviour {
 	public bool RankingActive = false;
 	private int myRank;
 	private bool Top5_or_YourRivals = true;
-	private char rg;
+	private char openedFrom;
 	private int Score;
 	public string name_empty, name_already;
 	private bool TouchAble = false;
@@ -183,9 +183,9 @@ public class LeaderBoards : MonoBehaviour {
         }
     }
 
-	public IEnumerator PopUp_Score_Ranking_Upload (char w, int score) {
+	public IEnumerator PopUp_Score_Ranking_Upload (char screen, int score) {
 		UI_Loading.SetActive (false);
-		rg = w;
+		openedFrom = screen;
 		Score = score;
 		yield return new WaitForSeconds (2f);
 		StartCoroutine (EventSystemEnable (0.4f));
@@ -204,7 +204,7 @@ public class LeaderBoards : MonoBehaviour {
 		rankingUpload_rect.DOScale (Vector3.zero, 0.3f);
 		yield return new WaitForSeconds (0.3f);
 		UI_Ranking_Upload.SetActive (false);
-		if (rg == 'g') {
+		if (openedFrom == 'g') {
 			GameOverScreen game = this.GetComponent<GameOverScreen> ();
 			game.Active_BackButton ();
 		}
@@ -232,7 +232,7 @@ public class LeaderBoards : MonoBehaviour {
 		yield return new WaitForSeconds (0.2f);
 		StartCoroutine (Close_Score_Ranking_Upload ());
 		UI_Success_Score.SetActive (false);
-		if (rg == 'r') {
+		if (openedFrom == 'r') {
 			Ranking_Top5_Search ();
 		}
 	}
@@ -271,18 +271,18 @@ public class LeaderBoards : MonoBehaviour {
 	private IEnumerator Close_ErrorOccurred () {
 		StartCoroutine (EventSystemEnable (0.47f));
 		error_rect.DOScale (Vector3.zero, 0.3f);
-		if (rg == 'g') {
+		if (openedFrom == 'g') {
 			yield return new WaitForSeconds (0.2f);
 			StartCoroutine (Close_Score_Ranking_Upload ());
-		} else if (rg == 'o') {
+		} else if (openedFrom == 'o') {
 			yield return new WaitForSeconds (0.2f);
 			StartCoroutine (options.OptionActivefalse ());
 		}
 		UI_Error.SetActive (false);
 	}
 
-	public void UserName_Changed_Upload (string previousName, string newName, char c) {
-		rg = c;
+	public void UserName_Changed_Upload (string previousName, string newName, char screen) {
+		openedFrom = screen;
 		if (string.IsNullOrEmpty (newName)) {
 			StartCoroutine (options.Message_notify (name_empty));
 		} else {
@@ -340,7 +340,7 @@ public class LeaderBoards : MonoBehaviour {
 	}
 
 	public IEnumerator Open_RankingScreen () {
-		rg = 'r';
+		openedFrom = 'r';
 		UI_Ranking_Screen.SetActive (true);
 		RankingActive = true;
 		Init_HighLightColor ();
@@ -401,7 +401,7 @@ public class LeaderBoards : MonoBehaviour {
 			if (e != null) {
 				NCMBError ();
 			} else {
-				int i = 0, j = 10;
+				int i = 0, myRow = 10;
 				foreach (NCMBObject obj in objList) {
 					i++;
 					int s = System.Convert.ToInt32 (obj ["Score"]);
@@ -410,7 +410,7 @@ public class LeaderBoards : MonoBehaviour {
 					names_text [i - 1].text = name;
 					scores_text [i - 1].text = s.ToString ();
 					if (name == PlayerPrefs.GetString (KEY_USERNAME, string.Empty)) {
-						j = i - 1;
+						myRow = i - 1;
 					}
 				}
 				for (; i < 5; i++) {
@@ -418,7 +418,7 @@ public class LeaderBoards : MonoBehaviour {
 					names_text [i].text = "---";
 					scores_text [i].text = "---";
 				}
-				StartCoroutine (Ranking_Slide_Display (j));
+				StartCoroutine (Ranking_Slide_Display (myRow));
 			}
 		});
 	}
@@ -486,7 +486,7 @@ public class LeaderBoards : MonoBehaviour {
 				NCMBError ();
 			} else {
 				int i = numSkip;
-				int j = 0, k = 10;
+				int j = 0, myRow = 10;
 				foreach (NCMBObject obj in objList) {
 					i++;
 					int s = System.Convert.ToInt32 (obj ["Score"]);
@@ -495,7 +495,7 @@ public class LeaderBoards : MonoBehaviour {
 					names_text [j].text = name;
 					scores_text [j].text = s.ToString ();
 					if (name == PlayerPrefs.GetString (KEY_USERNAME, string.Empty)) {
-						k = j;
+						myRow = j;
 					}
 					j++;
 				}
@@ -505,7 +505,7 @@ public class LeaderBoards : MonoBehaviour {
 					scores_text [j].text = "---";
 					i++;
 				}
-				StartCoroutine (Ranking_Slide_Display (k));
+				StartCoroutine (Ranking_Slide_Display (myRow));
 			}
 		});
 
@@ -521,7 +521,7 @@ public class LeaderBoards : MonoBehaviour {
 		}
 	}
 
-	private IEnumerator Ranking_Slide_Display (int i) {
+	private IEnumerator Ranking_Slide_Display (int myRow) {
 		UI_Loading.SetActive (false);
 		Init_HighLightColor ();
 		for (int j = 0; j < 5; j++) {
@@ -538,8 +538,8 @@ public class LeaderBoards : MonoBehaviour {
 			yield return new WaitForSeconds (0.25f);
 		}
 		yield return new WaitForSeconds (0.5f);
-		if (i < 5) {
-			MyRank_HighLight (i);
+		if (myRow < 5) {
+			MyRank_HighLight (myRow);
 		}
 		TouchAble = true;
 	}

@@ -6,7 +6,7 @@ public class ObstacleDestroyer : MonoBehaviour {
     public GameObject Player;
     private GamePlaying gamePlaying;
 	private float Player_z, My_z;
-	private bool c = false;
+	private bool passed = false;
 
 	// Use this for initialization
 	void Start () {
@@ -18,9 +18,9 @@ public class ObstacleDestroyer : MonoBehaviour {
 		Player_z = Player_Center.transform.position.z;
 		My_z = this.transform.position.z;
 		if (Player_z >= My_z) {
-			if (c == false) {
+			if (passed == false) {
 				gamePlaying.ScoreCountUp ();
-				c = true;
+				passed = true;
 			}
 		}
 		if ((Player_z - My_z) > 10) {

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Spawns obstacles at a given z along the tube axis. The k and b counters persist between calls,
-/// so the Hard and Chaos modes share one cooldown state.
+/// Spawns obstacles at a given z along the tube axis. The pyramidCooldown and cubeCooldown
+/// counters persist between calls, so the Hard and Chaos modes share one cooldown state.
 /// </summary>
 public class ObstacleGenerator : MonoBehaviour {
 
@@ -13,8 +13,8 @@ public class ObstacleGenerator : MonoBehaviour {
 
 	IEnumerator coroutine;
 
-	int k = -1;	//ピラミッドの出現確率を下げるカウンタ
-	int b = -1; //キューブの出現確率を下げるカウンタ
+	int pyramidCooldown = -1;	//ピラミッドの出現確率を下げるカウンタ
+	int cubeCooldown = -1; //キューブの出現確率を下げるカウンタ
 
 	void Start () {
 
@@ -46,7 +46,7 @@ public class ObstacleGenerator : MonoBehaviour {
 	//10%でキューブ出現 連続で出なくなった
 	public void ObstacleCreateHard(float z){
 
-		if (k < 0) {
+		if (pyramidCooldown < 0) {
 			int r = Random.Range (0, 1001);
 
 			//50%で何も出さない
@@ -57,23 +57,23 @@ public class ObstacleGenerator : MonoBehaviour {
 				for (int i = 0; i < Random.Range (1, 3); i++) {
 					Instantiate (obstacle_pyr, new Vector3 (0f, 0f, z), Quaternion.Euler (0f, 0f, Random.Range (0, 1000) * 45f));
 					if (i >= 1) {
-						// After a second pyramid, k = 2 makes the next three calls place nothing
-						// (k counts 2, 1, 0, then -1).
-						k = 2;
+						// After a second pyramid, pyramidCooldown = 2 makes the next three calls place
+						// nothing (pyramidCooldown counts 2, 1, 0, then -1).
+						pyramidCooldown = 2;
 					}
 				}
 			}
 			//10％でキューブを出現させる
 			//Cubeが連続で出ないように
-			else if(b < 0){
+			else if(cubeCooldown < 0){
 				Instantiate (obstacle_cube, new Vector3 (0f, 0f, z), Quaternion.Euler (0f, 0f, Random.Range (0, 400) * 45f));
-				// b is checked before it is decremented, so after a cube the next five non-skipped
-				// calls cannot place another one.
-				b = 5;
+				// cubeCooldown is checked before it is decremented, so after a cube the next five
+				// non-skipped calls cannot place another one.
+				cubeCooldown = 5;
 			}
-			b--;
+			cubeCooldown--;
 		} else {
-			k--;
+			pyramidCooldown--;
 		}	
 	}
 
@@ -83,7 +83,7 @@ public class ObstacleGenerator : MonoBehaviour {
 	//20%でキューブ出現 でも連続で出にくくした
 	public void ObstacleCreateChaos(float z){
 
-		if (k < 0) {
+		if (pyramidCooldown < 0) {
 			int r = Random.Range (0, 1001);
 
 			//40%で何も出さない
@@ -95,19 +95,19 @@ public class ObstacleGenerator : MonoBehaviour {
 				for (int i = 0; i < n; i++) {
 					Instantiate (obstacle_pyr, new Vector3 (0f, 0f, z), Quaternion.Euler (0f, 0f, Random.Range (0, 1000) * 45f));
 					if (i >= 2) {
-						k = 3;
+						pyramidCooldown = 3;
 					}
 				}
 			}
 			//20％でキューブを出現させる
 			//Cubeが連続で出ないように
-			else if(b < 0 ){
+			else if(cubeCooldown < 0 ){
 				Instantiate (obstacle_cube, new Vector3 (0f, 0f, z), Quaternion.Euler (0f, 0f, Random.Range (0, 400) * 45f));
-				b = 7;
+				cubeCooldown = 7;
 			}
-			b--;
+			cubeCooldown--;
 		} else {
-			k--;
+			pyramidCooldown--;
 		}
 	}
 }

@@ -67,7 +67,7 @@ public class OptionSetting : MonoBehaviour {
     public bool OptionActivate;
     LeaderBoards leaderBoards;
     public string change;
-    bool m;
+    bool messageShowing;
     public GameObject Explain;
     Text explain;
 
@@ -364,19 +364,19 @@ public class OptionSetting : MonoBehaviour {
     //メッセージ演出
     public IEnumerator Message_notify(string message)
     {
-        // m prevents overlapping notices: a call during one returns at once. A notice lasts 2.5 s
-        // (2 s including the fade-in, plus a 0.5 s fade-out).
-        if(m == false){
+        // messageShowing prevents overlapping notices: a call during one returns at once. A notice
+        // lasts 2.5 s (2 s including the fade-in, plus a 0.5 s fade-out).
+        if(messageShowing == false){
             UI_Message.SetActive(true);
             message_text.text = message;
-            m = true;
+            messageShowing = true;
             message_img.DOColor(new Color(0f, 0f, 0f, 0.8f), 0.5f);
             message_text.DOColor(new Color(1f, 1f, 1f, 1f), 0.5f);
             yield return new WaitForSeconds(2f);
             message_img.DOColor(new Color(0f, 0f, 0f, 0f), 0.5f);
             message_text.DOColor(new Color(1f, 1f, 1f, 0f), 0.5f);
             yield return new WaitForSeconds(0.5f);
-            m = false;
+            messageShowing = false;
             UI_Message.SetActive(false);
         }
     }

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Two 24-unit tube segments leapfrog: j picks which one moves, and i counts segments placed so
-/// far.
+/// Two 24-unit tube segments leapfrog: tubeToMove picks which one moves, and nextSegment counts
+/// segments placed so far.
 /// </summary>
 public class TubeCreate : MonoBehaviour {
 
@@ -17,7 +17,7 @@ public class TubeCreate : MonoBehaviour {
 	public GameObject Player_Center;
 
     //次に配置する地面の番号
-    int i;
+    int nextSegment;
 
 	//チューブの色の変更 HDRの明るさ調整オブジェクト
 	public Material tubeColor;
@@ -29,9 +29,9 @@ public class TubeCreate : MonoBehaviour {
 	bool isPlaying;
 
     //movement用のカウンター
-    int j;
+    int tubeToMove;
     //for文x軸生成用
-    int k;
+    int obstacleZ;
 
 	// Use this for initialization
 	void Start () {
@@ -45,15 +45,15 @@ public class TubeCreate : MonoBehaviour {
         obstacleGenerator = GetComponent<ObstacleGenerator>();
 
         //最初の地面を二つ生成して変数管理する
-        for (i = 0; i < 2; i++) {
+        for (nextSegment = 0; nextSegment < 2; nextSegment++) {
 
 			//tubeの生成
-            tube[i] = Instantiate(tube_Prefab);
+            tube[nextSegment] = Instantiate(tube_Prefab);
             // The first two segments sit at z 0.5 and 24.5.
-            tube[i].transform.position = new Vector3(0f, 0f, i * 24 + 0.5f);
+            tube[nextSegment].transform.position = new Vector3(0f, 0f, nextSegment * 24 + 0.5f);
 
             //生成したときに名前を指定しておく
-            tube[i].name = "Tube" + i;
+            tube[nextSegment].name = "Tube" + nextSegment;
         }
     }
 
@@ -154,38 +154,38 @@ public class TubeCreate : MonoBehaviour {
     //次の地面の位置まで動かすスクリプト
     public void TubeCycle()
     {
-        // First call: i = 2, j = 0, so tube 0 moves to z 48.5 and obstacles are tried at z 36 to
-        // 59, one per unit.
-        tube[j].transform.position = new Vector3(0f, 0f, i * 24 + 0.5f);
+        // First call: nextSegment = 2, tubeToMove = 0, so tube 0 moves to z 48.5 and obstacles are
+        // tried at z 36 to 59, one per unit.
+        tube[tubeToMove].transform.position = new Vector3(0f, 0f, nextSegment * 24 + 0.5f);
 
 		//新しい地面の範囲（基準点 - 12 ~ 基準点 + 12）に障害物を配置する
 
         if (isPlaying == true)
         {
-            k = i * 24 - 12;
-            while (k < i * 24 + 12)
+            obstacleZ = nextSegment * 24 - 12;
+            while (obstacleZ < nextSegment * 24 + 12)
             {
 
 				//Levelが1の間はノーマルモード障害物
 				if (Level == 1) {
-					obstacleGenerator.ObstacleCreateNormal (k);
+					obstacleGenerator.ObstacleCreateNormal (obstacleZ);
 				} else if (Level == 2) {
-					obstacleGenerator.ObstacleCreateHard (k);
+					obstacleGenerator.ObstacleCreateHard (obstacleZ);
 				} else {
-					obstacleGenerator.ObstacleCreateChaos (k);
+					obstacleGenerator.ObstacleCreateChaos (obstacleZ);
 				}
-                k += 1;
+                obstacleZ += 1;
             }
         }
 
         //次に動かすTubeに送る
-        j += 1;
-        //何番目のtubeか(i * 24 - 12)を配置したい原点に（i*24）と指定するために使う数
-        i += 1;
-        //jは1までしかないので、2になったら0に戻す
-        if (j > 1)
+        tubeToMove += 1;
+        //何番目のtubeか(nextSegment * 24 - 12)を配置したい原点に（nextSegment*24）と指定するために使う数
+        nextSegment += 1;
+        //tubeToMoveは1までしかないので、2になったら0に戻す
+        if (tubeToMove > 1)
         {
-            j = 0;
+            tubeToMove = 0;
         }
     }
 
